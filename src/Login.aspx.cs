@@ -1,0 +1,50 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using System.Web.Configuration;
+using System.Data.SqlTypes;
+
+public partial class Login : System.Web.UI.Page
+{
+    //connection string coming from webconfig
+    private string connectionString = WebConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
+    SqlCommand com;
+    SqlDataAdapter sqlda;
+    DataSet ds;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+
+    protected void Button1_Click(object sender, EventArgs e)
+    {
+        //validation for username
+        if (txtUserName.Text.ToString().ToUpper() != "ADMIN")
+        {
+            string strErrMsg = string.Empty;
+            strErrMsg = "Incorrect Username";
+            ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('" + strErrMsg + "');", true);
+        }
+        //validation for password
+        if (txtPassword.Text.ToString().ToUpper() != "ADMIN")
+        {
+            string strErrMsg = string.Empty;
+            strErrMsg = "Incorrect Password";
+            ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('" + strErrMsg + "');", true);
+        }
+
+        //if username and password equal admin then redirect it to employee page
+        if (txtUserName.Text.ToString().ToUpper() == "ADMIN" && txtPassword.Text.ToString().ToUpper() == "ADMIN")
+        {
+            Response.Redirect("Default.aspx");
+        }
+
+    }
+}
