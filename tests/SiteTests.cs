@@ -30,11 +30,16 @@ public class SiteTests
 
     static string Name(string html, string id) => Regex.Match(html, $"name=\"([^\"]+\\${id})\"").Groups[1].Value;
 
-    static int RowOf(string html, string text) => Regex.Matches(html, "<tr>.*?</tr>", RegexOptions.Singleline)
-        .Where(m => m.Value.Contains("lblempid")).ToList().FindIndex(m => m.Value.Contains(text));
+    // The grid's data rows, as its row indexes count them.
+    static List<string> Rows(string html) => Regex.Matches(html, "<tr>.*?</tr>", RegexOptions.Singleline)
+        .Select(m => m.Value).Where(row => row.Contains("lblempid")).ToList();
+
+    static int RowOf(string html, string text) => Rows(html).FindIndex(row => row.Contains(text));
+
+    static string Value(string field, string tag) => field == "isActive" ? "N" : field + "-" + tag;
 
     static (string, string)[] Values(string html, string prefix, string tag) =>
-        Fields.Select(f => (Name(html, prefix + f), f == "isActive" ? "N" : f + "-" + tag)).ToArray();
+        Fields.Select(f => (Name(html, prefix + f), Value(f, tag))).ToArray();
 
     // Adds a user through the footer, then returns the last page of the grid, where it stands.
     static async Task<string> AddUser(string tag)
@@ -86,8 +91,8 @@ public class SiteTests
     public async Task AddStoresTheUserAndItsTransaction()
     {
         var tag = Guid.NewGuid().ToString("N");
-        var row = Regex.Matches(await AddUser(tag), "<tr>.*?</tr>", RegexOptions.Singleline).Single(m => m.Value.Contains(tag)).Value;
-        Assert.Contains(string.Concat(Fields.Select(f => $"<td>{(f == "isActive" ? "N" : f + "-" + tag)}</td>")), row);
+        var row = Rows(await AddUser(tag)).Single(r => r.Contains(tag));
+        Assert.Contains(string.Concat(Fields.Select(f => $"<td>{Value(f, tag)}</td>")), row);
     }
 
     [Fact]

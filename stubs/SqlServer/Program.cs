@@ -63,7 +63,7 @@ void Rpc(BinaryReader r, BinaryWriter w)
     string proc = Text(r, r.ReadUInt16() * 2, Encoding.Unicode);
     r.ReadUInt16();
     using var cmd = db.CreateCommand();
-    var args = new List<string>();
+    var named = new List<string>();
     while (r.BaseStream.Position < r.BaseStream.Length)
     {
         string name = Text(r, r.ReadByte() * 2, Encoding.Unicode).TrimStart('@');
@@ -82,9 +82,9 @@ void Rpc(BinaryReader r, BinaryWriter w)
             value = n == 0xFFFF ? DBNull.Value : Text(r, n, type == 0xEF ? Encoding.Unicode : Encoding.Latin1);
         }
         cmd.Parameters.Add(new NpgsqlParameter { Value = value });
-        args.Add($"{name} => ${args.Count + 1}");
+        named.Add($"{name} => ${named.Count + 1}");
     }
-    cmd.CommandText = $"SELECT * FROM {proc}({string.Join(", ", args)})";
+    cmd.CommandText = $"SELECT * FROM {proc}({string.Join(", ", named)})";
     using var rows = cmd.ExecuteReader();
     w.Write((byte)0x81); w.Write((ushort)rows.FieldCount);
     for (int i = 0; i < rows.FieldCount; i++)
