@@ -28,24 +28,26 @@ public partial class _Default : System.Web.UI.Page
     #region Bind Grid
     protected void BindGrid()
     {
-        SqlConnection conn = new SqlConnection(connectionString);
-        com = new SqlCommand();
+        using (SqlConnection conn = new SqlConnection(connectionString))
+        {
+            com = new SqlCommand();
        
-        conn.Open();
+            conn.Open();
 
-        com.Connection = conn;
+            com.Connection = conn;
 
-        com.CommandText = "GetALLUserDetail";
-        com.CommandType = CommandType.StoredProcedure;
-        com.Parameters.Add(new SqlParameter("@status", SqlDbType.VarChar, 50));
-        com.Parameters["@status"].Value = "Display";
-        sqlda = new SqlDataAdapter(com);
-        ds = new DataSet();
-        sqlda.Fill(ds);
-        GridView1.DataSource = ds;
-        GridView1.DataBind();
+            com.CommandText = "GetALLUserDetail";
+            com.CommandType = CommandType.StoredProcedure;
+            com.Parameters.Add(new SqlParameter("@status", SqlDbType.VarChar, 50));
+            com.Parameters["@status"].Value = "Display";
+            sqlda = new SqlDataAdapter(com);
+            ds = new DataSet();
+            sqlda.Fill(ds);
+            GridView1.DataSource = ds;
+            GridView1.DataBind();
        
-        conn.Close();
+            conn.Close();
+        }
 
     }
     #endregion
@@ -99,43 +101,45 @@ public partial class _Default : System.Web.UI.Page
 
     protected void Addemployee(string strEmail, string strFirstName, string strLastName, string strisActive, string strUserName, string strPassword, string strSource, string strCountry, string strMonthlyPayment, string strPhoneNO, string strEndOfPaymentDay)
     {
-        SqlConnection conn = new SqlConnection(connectionString);
-        conn.Open();
-        com = new SqlCommand();
-        com.CommandText = "GetALLUserDetail";
-        com.CommandType = CommandType.StoredProcedure;
-        com.Connection = conn;
-        com.Parameters.Add(new SqlParameter("@status", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@EmailID", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@FirstName", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@LastName", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@isActive", SqlDbType.NChar, 1));
-        com.Parameters.Add(new SqlParameter("@UserName", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@Password", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@Source", SqlDbType.VarChar, 400));
-        com.Parameters.Add(new SqlParameter("@Country", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@PhoneNO", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@MonthlyPayment", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@EndOfPaymentDay", SqlDbType.VarChar, 50));
+        using (SqlConnection conn = new SqlConnection(connectionString))
+        {
+            conn.Open();
+            com = new SqlCommand();
+            com.CommandText = "GetALLUserDetail";
+            com.CommandType = CommandType.StoredProcedure;
+            com.Connection = conn;
+            com.Parameters.Add(new SqlParameter("@status", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@EmailID", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@FirstName", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@LastName", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@isActive", SqlDbType.NChar, 1));
+            com.Parameters.Add(new SqlParameter("@UserName", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@Password", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@Source", SqlDbType.VarChar, 400));
+            com.Parameters.Add(new SqlParameter("@Country", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@PhoneNO", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@MonthlyPayment", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@EndOfPaymentDay", SqlDbType.VarChar, 50));
 
-        com.Parameters["@status"].Value = "Add";
-        com.Parameters["@EmailID"].Value = strEmail;
-        com.Parameters["@FirstName"].Value = strFirstName;
-        com.Parameters["@LastName"].Value = strLastName;
-        com.Parameters["@isActive"].Value = strisActive;
-        com.Parameters["@UserName"].Value = strUserName;
-        com.Parameters["@Password"].Value = strPassword;
-        com.Parameters["@Source"].Value = strSource;
-        com.Parameters["@Country"].Value = strCountry;
-        com.Parameters["@PhoneNO"].Value = strPhoneNO;
-        com.Parameters["@MonthlyPayment"].Value = strMonthlyPayment;
-        com.Parameters["@EndOfPaymentDay"].Value = strEndOfPaymentDay;
+            com.Parameters["@status"].Value = "Add";
+            com.Parameters["@EmailID"].Value = strEmail;
+            com.Parameters["@FirstName"].Value = strFirstName;
+            com.Parameters["@LastName"].Value = strLastName;
+            com.Parameters["@isActive"].Value = strisActive;
+            com.Parameters["@UserName"].Value = strUserName;
+            com.Parameters["@Password"].Value = strPassword;
+            com.Parameters["@Source"].Value = strSource;
+            com.Parameters["@Country"].Value = strCountry;
+            com.Parameters["@PhoneNO"].Value = strPhoneNO;
+            com.Parameters["@MonthlyPayment"].Value = strMonthlyPayment;
+            com.Parameters["@EndOfPaymentDay"].Value = strEndOfPaymentDay;
 
-        sqlda = new SqlDataAdapter(com);
-        ds = new DataSet();
-        sqlda.Fill(ds);
+            sqlda = new SqlDataAdapter(com);
+            ds = new DataSet();
+            sqlda.Fill(ds);
        
-        conn.Close();
+            conn.Close();
+        }
 
     }
 
@@ -217,49 +221,51 @@ public partial class _Default : System.Web.UI.Page
 
     protected void Updateemployee(string strUserId, string strTransID, string strEmail, string strFirstName, string strLastName, string strisActive, string strUserName, string strPassword, string strSource, string strCountry, string strMonthlyPayment, string strPhoneNO, string strEndOfPaymentDay)
     {
-        SqlConnection conn = new SqlConnection(connectionString);
-        com = new SqlCommand();
-        conn.Open();
+        using (SqlConnection conn = new SqlConnection(connectionString))
+        {
+            com = new SqlCommand();
+            conn.Open();
 
-        com.Connection = conn;
+            com.Connection = conn;
 
-        com.CommandText = "GetALLUserDetail";
-        com.CommandType = CommandType.StoredProcedure;
-        com.Parameters.Add(new SqlParameter("@UserID", SqlDbType.Int));
-        com.Parameters.Add(new SqlParameter("@TransactionID", SqlDbType.Int));
-        com.Parameters.Add(new SqlParameter("@status", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@EmailID", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@FirstName", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@LastName", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@isActive", SqlDbType.NChar, 1));
-        com.Parameters.Add(new SqlParameter("@UserName", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@Password", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@Source", SqlDbType.VarChar, 400));
-        com.Parameters.Add(new SqlParameter("@Country", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@PhoneNO", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@MonthlyPayment", SqlDbType.VarChar, 50));
-        com.Parameters.Add(new SqlParameter("@EndOfPaymentDay", SqlDbType.VarChar, 50));
+            com.CommandText = "GetALLUserDetail";
+            com.CommandType = CommandType.StoredProcedure;
+            com.Parameters.Add(new SqlParameter("@UserID", SqlDbType.Int));
+            com.Parameters.Add(new SqlParameter("@TransactionID", SqlDbType.Int));
+            com.Parameters.Add(new SqlParameter("@status", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@EmailID", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@FirstName", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@LastName", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@isActive", SqlDbType.NChar, 1));
+            com.Parameters.Add(new SqlParameter("@UserName", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@Password", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@Source", SqlDbType.VarChar, 400));
+            com.Parameters.Add(new SqlParameter("@Country", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@PhoneNO", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@MonthlyPayment", SqlDbType.VarChar, 50));
+            com.Parameters.Add(new SqlParameter("@EndOfPaymentDay", SqlDbType.VarChar, 50));
 
-        com.Parameters["@UserID"].Value = Convert.ToInt32(strUserId.ToString());
-        com.Parameters["@TransactionID"].Value = Convert.ToInt32(strTransID.ToString());
-        com.Parameters["@status"].Value = "Update";
-        com.Parameters["@EmailID"].Value = strEmail;
-        com.Parameters["@FirstName"].Value = strFirstName;
-        com.Parameters["@LastName"].Value = strLastName;
-        com.Parameters["@isActive"].Value = strisActive;
-        com.Parameters["@UserName"].Value = strUserName;
-        com.Parameters["@Password"].Value = strPassword;
-        com.Parameters["@Source"].Value = strSource;
-        com.Parameters["@Country"].Value = strCountry;
-        com.Parameters["@PhoneNO"].Value =strPhoneNO;
-        com.Parameters["@MonthlyPayment"].Value = strMonthlyPayment;
-        com.Parameters["@EndOfPaymentDay"].Value = strEndOfPaymentDay;
+            com.Parameters["@UserID"].Value = Convert.ToInt32(strUserId.ToString());
+            com.Parameters["@TransactionID"].Value = Convert.ToInt32(strTransID.ToString());
+            com.Parameters["@status"].Value = "Update";
+            com.Parameters["@EmailID"].Value = strEmail;
+            com.Parameters["@FirstName"].Value = strFirstName;
+            com.Parameters["@LastName"].Value = strLastName;
+            com.Parameters["@isActive"].Value = strisActive;
+            com.Parameters["@UserName"].Value = strUserName;
+            com.Parameters["@Password"].Value = strPassword;
+            com.Parameters["@Source"].Value = strSource;
+            com.Parameters["@Country"].Value = strCountry;
+            com.Parameters["@PhoneNO"].Value =strPhoneNO;
+            com.Parameters["@MonthlyPayment"].Value = strMonthlyPayment;
+            com.Parameters["@EndOfPaymentDay"].Value = strEndOfPaymentDay;
 
-        sqlda = new SqlDataAdapter(com);
-        ds = new DataSet();
-        sqlda.Fill(ds);
+            sqlda = new SqlDataAdapter(com);
+            ds = new DataSet();
+            sqlda.Fill(ds);
         
-        conn.Close();
+            conn.Close();
+        }
 
     }
     #endregion

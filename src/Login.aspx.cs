@@ -14,6 +14,9 @@ public partial class Login : System.Web.UI.Page
 {
     //connection string coming from webconfig
     private string connectionString = WebConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
+    //admin username and password coming from webconfig
+    private string adminUserName = WebConfigurationManager.AppSettings["AdminUserName"];
+    private string adminPassword = WebConfigurationManager.AppSettings["AdminPassword"];
     SqlCommand com;
     SqlDataAdapter sqlda;
     DataSet ds;
@@ -26,23 +29,24 @@ public partial class Login : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         //validation for username
-        if (txtUserName.Text.ToString().ToUpper() != "ADMIN")
+        if (txtUserName.Text.ToString().ToUpper() != adminUserName.ToUpper())
         {
             string strErrMsg = string.Empty;
             strErrMsg = "Incorrect Username";
             ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('" + strErrMsg + "');", true);
         }
         //validation for password
-        if (txtPassword.Text.ToString().ToUpper() != "ADMIN")
+        if (txtPassword.Text.ToString() != adminPassword)
         {
             string strErrMsg = string.Empty;
             strErrMsg = "Incorrect Password";
             ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('" + strErrMsg + "');", true);
         }
 
-        //if username and password equal admin then redirect it to employee page
-        if (txtUserName.Text.ToString().ToUpper() == "ADMIN" && txtPassword.Text.ToString().ToUpper() == "ADMIN")
+        //if username and password equal the admin's then sign in and redirect it to employee page
+        if (txtUserName.Text.ToString().ToUpper() == adminUserName.ToUpper() && txtPassword.Text.ToString() == adminPassword)
         {
+            FormsAuthentication.SetAuthCookie(txtUserName.Text, false);
             Response.Redirect("Default.aspx");
         }
 

@@ -41,10 +41,17 @@ public class SiteTests
     static (string, string)[] Values(string html, string prefix, string tag) =>
         Fields.Select(f => (Name(html, prefix + f), Value(f, tag))).ToArray();
 
+    // Signs the shared client in, then opens the users page.
+    static async Task<string> Users()
+    {
+        Assert.StartsWith("redirect", await Login("admin", "admin"));
+        return await Http.GetStringAsync("Default.aspx");
+    }
+
     // Adds a user through the footer, then returns the last page of the grid, where it stands.
     static async Task<string> AddUser(string tag)
     {
-        var page = await Http.GetStringAsync("Default.aspx");
+        var page = await Users();
         var footer = Values(page, "txtA[dD]{2}", tag);
         page = await Grid(page, "", "", [(Name(page, "btnAdd"), "Add"), .. footer]);
         var last = Regex.Matches(page, @"Page\$(\d+)").Select(m => int.Parse(m.Groups[1].Value)).DefaultIfEmpty(0).Max();
@@ -59,8 +66,14 @@ public class SiteTests
     }
 
     [Fact]
-    public async Task AdminInAnyCaseIsRedirectedToTheUsersPage() =>
-        Assert.Equal("redirect /Default.aspx", await Login("Admin", "ADMIN"));
+    public async Task TheAdminIsRedirectedToTheUsersPageWhichSendsOthersToTheLogin()
+    {
+        Assert.Equal("redirect /Default.aspx", await Login("Admin", "admin"));
+        using var anonymous = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = Http.BaseAddress };
+        var response = await anonymous.GetAsync("Default.aspx");
+        Assert.Equal(HttpStatusCode.Found, response.StatusCode);
+        Assert.Contains("Login.aspx", response.Headers.Location?.ToString());
+    }
 
     [Fact]
     public async Task AWrongLoginSaysWhichFieldIsWrong()
@@ -69,12 +82,13 @@ public class SiteTests
         var page = await Login("admin", "guest");
         Assert.Contains("alert('Incorrect Password')", page);
         Assert.DoesNotContain("Incorrect Username", page);
+        Assert.Contains("alert('Incorrect Password')", await Login("admin", "ADMIN"));
     }
 
     [Fact]
     public async Task TheUsersPageListsTheSeededUsersWithTheAddRow()
     {
-        var page = await Http.GetStringAsync("Default.aspx");
+        var page = await Users();
         Assert.Contains("<td>user1@example.com</td><td>First1</td>", page);
         Assert.Contains("txtAddEmailID", page);
     }
@@ -82,7 +96,7 @@ public class SiteTests
     [Fact]
     public async Task ThePagerShowsTheNextPage()
     {
-        var page = await Http.GetStringAsync("Default.aspx");
+        var page = await Users();
         Assert.DoesNotContain("user6@example.com", page);
         Assert.Contains("<td>user6@example.com</td>", await Grid(page, "GridView1", "Page$2"));
     }
