@@ -29,22 +29,18 @@ public partial class Login : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         //validation for username
-        if (txtUserName.Text.ToString().ToUpper() != adminUserName.ToUpper())
+        if (txtUserName.Text.ToUpper() != adminUserName.ToUpper())
         {
-            string strErrMsg = string.Empty;
-            strErrMsg = "Incorrect Username";
-            ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('" + strErrMsg + "');", true);
+            ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('Incorrect Username');", true);
         }
         //validation for password
-        if (txtPassword.Text.ToString() != adminPassword)
+        if (txtPassword.Text != adminPassword)
         {
-            string strErrMsg = string.Empty;
-            strErrMsg = "Incorrect Password";
-            ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('" + strErrMsg + "');", true);
+            ClientScript.RegisterStartupScript(this.GetType(), "myalert", "alert('Incorrect Password');", true);
         }
 
         //if username and password equal the admin's then sign in and redirect it to employee page
-        if (txtUserName.Text.ToString().ToUpper() == adminUserName.ToUpper() && txtPassword.Text.ToString() == adminPassword)
+        if (txtUserName.Text.ToUpper() == adminUserName.ToUpper() && txtPassword.Text == adminPassword)
         {
             FormsAuthentication.SetAuthCookie(txtUserName.Text, false);
             Response.Redirect("Default.aspx");
