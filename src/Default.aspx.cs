@@ -245,8 +245,8 @@ public partial class _Default : System.Web.UI.Page
             com.Parameters.Add(new SqlParameter("@MonthlyPayment", SqlDbType.VarChar, 50));
             com.Parameters.Add(new SqlParameter("@EndOfPaymentDay", SqlDbType.VarChar, 50));
 
-            com.Parameters["@UserID"].Value = Convert.ToInt32(strUserId.ToString());
-            com.Parameters["@TransactionID"].Value = Convert.ToInt32(strTransID.ToString());
+            com.Parameters["@UserID"].Value = Convert.ToInt32(strUserId);
+            com.Parameters["@TransactionID"].Value = Convert.ToInt32(strTransID);
             com.Parameters["@status"].Value = "Update";
             com.Parameters["@EmailID"].Value = strEmail;
             com.Parameters["@FirstName"].Value = strFirstName;
